@@ -1155,6 +1155,18 @@ public partial class FirstPersonController : MonoBehaviour
 	{
 		transform.position = Vector3.SmoothDamp(fromPos, toPos, ref velocityCamSmooth, camSmoothDampTime);
 	}
+
+	/// <summary>
+	/// Pulls the camera to where the line from the player first meets a wall (NPCMask), so no wall
+	/// stands between them.
+	/// </summary>
+	private void CompensateForWalls (Vector3 fromObject, ref Vector3 toTarget)
+	{
+		RaycastHit wallHit = new RaycastHit ();
+		if (Physics.Linecast (fromObject, toTarget, out wallHit, NPCMask)) {
+			toTarget = wallHit.point;
+		}
+	}
 	
 	private void Update ()
 	{
