@@ -182,8 +182,6 @@ public static class Scenes
 		scoreLabel.AddComponent<UILabel>();
 		Obj("JoyStick", root, -200, -400).AddComponent<UIJoystick>();
 		Sprite("Sprite", built["JoyStick"], "main_joystick");
-		foreach (string push in new[] { "pushTop", "pushRight", "pushLeft", "pushBottom" })
-			Button<JuujiKey>(push, root, "main_" + push, 200, -400);
 		GameObject pauseGrp = Sprite("PauseGrp", root, "main_pause_bg", 640, 1136, 2000);
 		Button<PauseButton>("Home", pauseGrp, "main_btn_home", 0, 100);
 		Button<PauseButton>("Play", pauseGrp, "main_btn_play", 0, 0);
@@ -279,6 +277,10 @@ public static class Scenes
 		mapCam.transform.localRotation = Quaternion.Euler(90, 0, 0);
 		mapCam.AddComponent<Camera>();
 		mapCam.SetActive(false);
+
+		// After the ball, so that its controller reads the camera before a held button rolls the ball.
+		foreach (string push in new[] { "pushTop", "pushRight", "pushLeft", "pushBottom" })
+			Button<JuujiKey>(push, root, "main_" + push, 200, -400);
 
 		// The inspector's references.
 		var aliases = new Dictionary<string, string>

@@ -115,7 +115,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 
 	//SceneManager呼び出しと広告のシーン毎の表示・非表示制御
 	public void gameStart()	{
-		SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("GameScene", 0.25f);
+		SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("MainScene", 0.25f);
 	}
 
 	//twitterにベストスコアをつぶやく

@@ -11,6 +11,7 @@ public class Session : IDisposable
 	readonly StringWriter output = new StringWriter();
 	readonly TextWriter console = Console.Out;
 	public readonly string Prefs = Path.GetTempFileName();
+	string screen;
 
 	public Session(string screen = "640x1136", SystemLanguage language = SystemLanguage.English)
 	{
@@ -22,6 +23,7 @@ public class Session : IDisposable
 	// A new run of the player on the same prefs file.
 	public void Start(string screen = "640x1136", SystemLanguage language = SystemLanguage.English)
 	{
+		this.screen = screen;
 		string[] wh = screen.Split('x');
 		Game.Boot(int.Parse(wh[0]), int.Parse(wh[1]), language, Prefs);
 	}
@@ -34,7 +36,33 @@ public class Session : IDisposable
 		return output.ToString();
 	}
 
+	// From the title into the game scene, through the start sequence, until the clock runs.
+	public void Play()
+	{
+		Do("tap GameStartBtn", "wait 0.5", "tap HowTo", "wait 2.5");
+	}
+
+	// Saves these values, as an earlier run would have, then starts the player again.
+	public void Saved(params (string key, object value)[] values)
+	{
+		foreach (var v in values)
+		{
+			if (v.value is int i) PlayerPrefs.SetInt(v.key, i);
+			else if (v.value is float f) PlayerPrefs.SetFloat(v.key, f);
+			else PlayerPrefs.SetString(v.key, (string)v.value);
+		}
+		PlayerPrefs.Save();
+		Start(screen);
+	}
+
+	public static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True(Vector3.Distance(expected, actual) < 0.001f, "expected " + expected + ", got " + actual);
+	}
+
 	public GameObject Find(string name) { return Game.Find(name); }
+	public Vector3 Position(string name) { return Game.Find(name).transform.position; }
+	public Vector3 Local(string name) { return Game.Find(name).transform.localPosition; }
 	public T Get<T>(string name) where T : Component { return Game.Find(name).GetComponent<T>(); }
 	public string Sprite(string name) { return Get<UISprite>(name).spriteName; }
 
