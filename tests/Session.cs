@@ -37,9 +37,9 @@ public class Session : IDisposable
 	}
 
 	// From the title into the game scene, through the start sequence, until the clock runs.
-	public void Play()
+	public void Play(string choice = null)
 	{
-		Do("tap GameStartBtn", "wait 0.5", "tap HowTo", "wait 2.5");
+		Do("tap GameStartBtn", choice == null ? "wait 0" : "tap " + choice, "wait 0.5", "tap HowTo", "wait 2.5");
 	}
 
 	// Saves these values, as an earlier run would have, then starts the player again.
