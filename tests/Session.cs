@@ -60,6 +60,9 @@ public class Session : IDisposable
 		Assert.True(Vector3.Distance(expected, actual) < 0.001f, "expected " + expected + ", got " + actual);
 	}
 
+	// What was printed since the last Do.
+	public string Said { get { return output.ToString(); } }
+
 	public GameObject Find(string name) { return Game.Find(name); }
 	public Vector3 Position(string name) { return Game.Find(name).transform.position; }
 	public Vector3 Local(string name) { return Game.Find(name).transform.localPosition; }

@@ -133,7 +133,7 @@ namespace UnityEngine
 		static void Resume(bool endOfFrame)
 		{
 			foreach (Coroutine c in coroutines.ToList())
-				if (coroutines.Contains(c) && c.endOfFrame == endOfFrame && Time.time >= c.resumeAt) Step(c);
+				if (coroutines.Contains(c) && c.endOfFrame == endOfFrame && Time.time + 1e-4f >= c.resumeAt) Step(c);
 		}
 
 		internal static void Frame(float seconds)
@@ -228,6 +228,8 @@ namespace UnityEngine
 			}
 			if (sendLoaded)
 				foreach (MonoBehaviour b in Behaviours()) Call(b, "OnLevelWasLoaded", entry.Key);
+			// What the new scene destroyed in Awake is gone before its first Start.
+			DestroyPending();
 		}
 
 		internal static void Reset()
