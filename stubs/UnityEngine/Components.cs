@@ -20,10 +20,7 @@ namespace UnityEngine
 		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
 	}
-	public class SphereCollider : Collider
-	{
-		public float radius = 0.5f;
-	}
+	public class SphereCollider : Collider { }
 
 	public class Collision
 	{
@@ -36,7 +33,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 		public Collider collider;
 	}
 
@@ -60,7 +56,6 @@ namespace UnityEngine
 						|| !Slab(start.z, d.z, min.z, max.z, ref t0, ref t1) || t0 >= best) continue;
 					best = t0;
 					hitInfo.point = start + d * t0;
-					hitInfo.distance = d.magnitude * t0;
 					hitInfo.collider = box;
 				}
 			}
@@ -102,7 +97,6 @@ namespace UnityEngine
 		public void SetTexture(string name, Texture value) { values[name] = value; }
 		public Texture GetTexture(string name) { return values.TryGetValue(name, out object v) ? v as Texture : null; }
 		public void SetVector(string name, Vector3 value) { values[name] = value; }
-		public Vector3 GetVector(string name) { return values.TryGetValue(name, out object v) ? (Vector3)v : Vector3.zero; }
 		public void SetFloat(string name, float value) { values[name] = value; }
 		public float GetFloat(string name) { return values.TryGetValue(name, out object v) ? (float)v : 0f; }
 		public override string ToString()
@@ -125,12 +119,10 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public bool mute;
-		public float volume = 1f;
 		// An audible play prints one line.
 		public void PlayOneShot(AudioClip clip)
 		{
-			if (clip != null && !mute && volume > 0f && AudioListener.volume > 0f && enabled) Console.WriteLine("[sound] " + clip.name);
+			if (clip != null && AudioListener.volume > 0f && enabled) Console.WriteLine("[sound] " + clip.name);
 		}
 	}
 

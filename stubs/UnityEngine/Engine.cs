@@ -26,8 +26,8 @@ namespace UnityEngine
 	{
 		internal string scene;
 		internal float startedAt;
-		public float progress { get { return isDone ? 1f : Math.Min(0.9f, (Time.realtimeSinceStartup - startedAt) / 0.5f * 0.9f); } }
-		public bool isDone { get; internal set; }
+		// Rises to 0.9 over half a second; then the scene loads.
+		public float progress { get { return Math.Min(0.9f, (Time.realtimeSinceStartup - startedAt) / 0.5f * 0.9f); } }
 	}
 
 	internal static class Engine
@@ -170,7 +170,6 @@ namespace UnityEngine
 				AsyncOperation op = Application.async;
 				Application.async = null;
 				Load(op.scene, true);
-				op.isDone = true;
 			}
 		}
 

@@ -58,7 +58,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public void Rotate(float x, float y, float z) { Rotate(x, y, z, Space.Self); }
 		public void Rotate(float x, float y, float z, Space relativeTo)
