@@ -113,8 +113,9 @@ public static class Scenes
 		Button<TitleButton>("ShareBtn", header, "title_icon_share", 300);
 		Button<TitleButton>("CheckBtn", header, "title_icon_check", 420);
 		GameObject bottom = Obj("OffSet", Obj("Bottom Left", root, -320, -568), 0, 120);
-		foreach (string name in new[] { "NorvetroBtn", "GameStartBtn", "ExclamationBtn", "RankingBtn" })
-			Button<TitleButton>(name, bottom, "title_icon_" + name).GetComponent<UISprite>().SetDimensions(100, 100);
+		string[] icons = { "NorvetroBtn", "GameStartBtn", "ExclamationBtn", "RankingBtn" };
+		for (int i = 0; i < icons.Length; i++)
+			Button<TitleButton>(icons[i], bottom, "title_icon_bottom_" + i).GetComponent<UISprite>().SetDimensions(100, 100);
 		Sprite("Title", root, "title_logo", 600, 300, 0, 200);
 		Tiled("Bg", Obj("Center", root));
 		Sprite("BgBlack", root, "bg_black");
