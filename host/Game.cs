@@ -96,7 +96,7 @@ public static class Game
 				case "fingers": Input.touchCount = int.Parse(w[1]); break;
 				case "touch":
 				case "leave":
-					go = Find(arg);
+					if ((go = Hit(arg)) == null) break;
 					Collider ball = Application.Objects.First(o => o.CompareTag("Player")).GetComponent<Collider>();
 					string when = w[0] == "touch" ? "Enter" : "Exit";
 					if (go.GetComponent<Collider>().isTrigger) go.SendMessage("OnTrigger" + when, ball);

@@ -159,6 +159,8 @@ public static class Scenes
 	}
 
 	// Each lift: its field name, its tag, its platform's lower and upper stop (floor n stands at (n - 1) * 1.01).
+	// From a checkpoint on, movePlateformTo brings these down; before it they stand at their upper stop.
+	static readonly string[] DownFirst = { "Lift2", "Lift5-2", "Lift6-2", "Lift8", "Lift7-2", "Lift8-2" };
 	static readonly (string field, string tag, float lower, float upper)[] Lifts =
 	{
 		("Lift1", "Lift1", 0f, 1.01f), ("Lift2", "Lift2", 0f, 1.01f), ("Lift3", "Lift3", 0f, 2.02f), ("Lift4", "Lift4", 2.02f, 3.03f),
@@ -212,7 +214,7 @@ public static class Scenes
 			string platformName = lift.field == "FinalLift" ? "finalPlateform" : "plateform" + lift.field.Substring(4);
 			string clip = lift.field == "FinalLift" ? "FinalLift" : "animLift" + suffix;
 			float x = -20 + 4 * i, z = 20;
-			Clips(Obj(platformName, null, x, lift.lower, z), (clip + "Up", "localPosition.y", lift.lower, lift.upper, 1.5f, null, 0),
+			Clips(Obj(platformName, null, x, DownFirst.Contains(lift.tag) ? lift.upper : lift.lower, z), (clip + "Up", "localPosition.y", lift.lower, lift.upper, 1.5f, null, 0),
 				(clip + "Down", "localPosition.y", lift.upper, lift.lower, 1.5f, null, 0));
 			GameObject liftObject = Obj(lift.field, null, x, lift.lower, z);
 			liftObject.tag = lift.tag;
@@ -224,7 +226,7 @@ public static class Scenes
 			GameObject savePoint = Obj("savePoint" + n, null, -8, 0, 3 * n);
 			Box(savePoint, true, Vector3.one);
 			savePoint.AddComponent<checkPointCollision>().checkPointNumber = n;
-			savePoint.SetActive(n <= 3);
+			savePoint.SetActive(n == 1 || n == 3);
 		}
 		GameObject wall = Obj("Wall", null, 2, 0.5f, -3.5f);
 		wall.layer = 10;
@@ -303,6 +305,7 @@ public static class Scenes
 		foreach (var lift in Lifts)
 		{
 			liftMovement script = built[lift.field].AddComponent<liftMovement>();
+			script.isUpstairs = DownFirst.Contains(lift.tag);
 			Wire(script, aliases);
 		}
 	}

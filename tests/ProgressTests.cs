@@ -48,6 +48,9 @@ public class ProgressTests
 		using (Session s = new Session())
 		{
 			s.Play();
+			// Save point 2 opens when Lift2 rides down from the second floor.
+			Assert.Contains("nothing hit: savePoint2", s.Do("touch savePoint2"));
+			s.Do("touch Lift1", "wait 3.5", "leave Lift1", "touch Lift2", "wait 3.5", "leave Lift2");
 			s.Do("stick 1 0", "wait 0.2", "stick 0 1", "wait 0.4", "stick 0 0", "wait 5");
 			Vector3 ball = s.Position("Sphere");
 			s.Do("touch savePoint2");
@@ -113,11 +116,14 @@ public class ProgressTests
 			Assert.Equal("main_num_2", s.Sprite("FloorNb"));
 			Assert.True(s.Find("FloorNb").activeInHierarchy);
 
-			s.Do("leave Lift1", "touch Lift1", "wait 3.5");
-			Assert.Equal(0f, s.Position("plateform1").y);
+			// Lift2 stands at the second floor and rides down first.
+			s.Do("leave Lift1", "touch Lift2", "wait 3.5");
+			Assert.Equal(0f, s.Position("plateform2").y);
+			Assert.Equal(0.1f, s.Position("Sphere").y, 3);
 			Assert.Equal(1, liftMovement.currFloor);
 			Assert.True(s.Find("ground1").activeSelf);
 			Assert.False(s.Find("ground2").activeSelf);
+			Assert.True(s.Find("savePoint2").activeSelf);
 
 			s.Saved(("currCheckPt", 15), ("currFloor", 8), ("elapsedTime", 200f),
 				("savedPosition_x", 36f), ("savedPosition_y", 7.17f), ("savedPosition_z", 18f));
@@ -165,11 +171,11 @@ public class ProgressTests
 			Assert.False(fpc.InCamAnimation);
 			Assert.True(s.Find("Timer1").activeSelf);
 
-			s.Do("wait 0.2", "touch savePoint2");
+			s.Do("wait 0.2", "touch savePoint1");
 			Assert.Equal(-0.8f, s.Position("wallMove").y);
 			float saved = PlayerPrefs.GetFloat("remainingTime", 0);
 			Assert.InRange(saved, 60f, 70f);
-			s.Do("leave savePoint2", "wait " + (saved + 0.1f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+			s.Do("leave savePoint1", "wait " + (saved + 0.1f).ToString(System.Globalization.CultureInfo.InvariantCulture));
 			Assert.False(s.Find("Timer1").activeSelf);
 			Assert.True(s.Find("wallMove").animation.isPlaying);
 			s.Do("wait 2");
