@@ -70,7 +70,7 @@ public class HowTo : MonoBehaviour
     {
         if (isDown) {
             // Moving the overlay to x = -1000 hides it off screen while keeping the object active.
-            thisTransform.localPosition = new Vector3 (-1000f, thisTransform.position.y, thisTransform.position.z);
+            thisTransform.localPosition = new Vector3 (-1000f, thisTransform.localPosition.y, thisTransform.localPosition.z);
             StartCoroutine(pauseMenu.readyGoAnimation());
         }
     }

@@ -57,6 +57,7 @@ public class LoadLevelAsync : MonoBehaviour
 				
 	}
 	public void ActivateScene(){
+		LoadingBarFront = GameObject.Find("LoadingBarFront");
 		StartCoroutine (StartLoading ());
 	}
 }

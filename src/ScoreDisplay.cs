@@ -77,7 +77,7 @@ public class ScoreDisplay : MonoBehaviour {
 
     private IEnumerator increaseCurrentScore()
     {
-        // For the first 0.1 seconds the best label shows the stored best.
+        // For the first 0.1 seconds the best label shows the stored best, or "No Best Score".
         yield return new WaitForSeconds(0.1f);
         currentScoreLabel.text = currentScoreString + "s";
         // A lower time wins, and -1 means no best is stored yet. An equal time is not a new
@@ -110,7 +110,7 @@ public class ScoreDisplay : MonoBehaviour {
         {
             // クリアした場合
             currentScoreLabel.text = currentScoreString + "s";
-            bestScoreLabel.text = "Best  " + bestScoreString + "s";
+            bestScoreLabel.text = bestScore != -1.0f ? "Best  " + bestScoreString + "s" : "No Best Score";
             StartCoroutine(increaseCurrentScore());
         }
         else

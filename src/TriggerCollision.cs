@@ -123,12 +123,13 @@ public class TriggerCollision : MonoBehaviour
 
             timerLabel.text = formatedTimeString(remainingTime);
 
-            // At zero the trap resets: the time returns to animDuration and isTriggered clears, so
-            // a later collision can fire it again.
+            // At zero the trap resets: the time returns to animDuration and isTriggered and
+            // timerLabelActive clear, so a later collision can fire it again.
             if (remainingTime <= 0)
             {
                 Debug.Log("End OF TIME");
                 isTriggered = false;
+                timerLabelActive = false;
                 remainingTime = animDuration;
                 shakeCamScript.FinishAnimation = false;
                 wallMove.GetComponent<Animation>().Play("moveWallAnim2");

@@ -750,7 +750,8 @@ public class liftMovement : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider other) {
-		if (other.gameObject.CompareTag ("Player")) {
+		// A ride and its fly-by run to their end before the lift can be entered again.
+		if (other.gameObject.CompareTag ("Player") && !playStartAnim && !playFinalAnim) {
 			Debug.Log ("Enter Lift");
 			// Centers the player on the lift in X and Z and raises it by 0.12.
 			other.transform.position = new Vector3 (transform.position.x, other.transform.position.y + 0.12f, transform.position.z);

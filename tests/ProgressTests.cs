@@ -107,6 +107,7 @@ public class ProgressTests
 			s.Do("wait 1.5");
 			Assert.Equal(1.01f, s.Position("plateform1").y);
 			Assert.Equal(1.11f, s.Position("Sphere").y, 3);
+			Assert.DoesNotContain("Enter Lift", s.Do("leave Lift1", "touch Lift1"));
 			s.Do("wait 1.5");
 			Assert.False(s.Find("camFollow").activeSelf);
 			Assert.True(s.Find("Main Camera").activeSelf);
@@ -182,6 +183,9 @@ public class ProgressTests
 			Assert.Equal(0.5f, s.Position("wallMove").y);
 			s.Do("touch trap1", "wait 0.05");
 			Assert.True(s.Find("wallAnimCam1").activeSelf);
+			s.Do("wait 2.9");
+			Assert.True(s.Find("Timer1").activeSelf);
+			Assert.False(fpc.InCamAnimation);
 
 			s.Start();
 			s.Play("Continue");

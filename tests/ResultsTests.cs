@@ -32,7 +32,7 @@ public class ResultsTests
 			int raise = raiseChild ? maze.GetChild(0).GetComponent<UISprite>().height / 6 : 0;
 			Assert.Equal((int)(width / 1.38f) + raise, maze.GetChild(0).localPosition.y);
 
-			s.Do("load Title");
+			s.Do("load Title", "wait 0.1");
 			s.Saved(("finalTime", 70f));
 			Results(s);
 			Assert.Equal("01:10s", s.Get<UILabel>("ScoreDisplay").text);
@@ -40,7 +40,7 @@ public class ResultsTests
 			Assert.False(s.Get<UISprite>("NewRecord").enabled);
 			Assert.False(s.Get<UISprite>("NewRecordForIPad").enabled);
 			Assert.Equal(65.4f, PlayerPrefs.GetFloat("bestTime", 0));
-			s.Do("load Title");
+			s.Do("load Title", "wait 0.1");
 			Assert.Equal("0 Title\n", s.Do("scene"));
 		}
 	}
@@ -68,13 +68,22 @@ public class ResultsTests
 	{
 		using (Session s = new Session())
 		{
+			// The title, with a bar of its own, calls ActivateScene.
+			new GameObject("LoadingBarFront");
+			new GameObject("Loader").AddComponent<LoadLevelAsync>().ActivateScene();
+			string said = s.Do("wait 0.6");
+			Assert.DoesNotContain("Error", said);
+			Assert.Contains("Loading complete", said);
+			Assert.Equal("1 MainScene\n", s.Do("scene"));
+
+			s.Start();
 			FadeManager.Instance.LoadLevel("MainScene", 0.25f, true);
 			s.Do("wait 0.3");
 			Assert.Equal("3 Loading\n", s.Do("scene"));
 			Assert.Equal("MainScene", s.Get<LoadLevelAsync>("LoadLevelAsync").LevelName);
 			Transform bar = s.Find("LoadingBarFront").transform;
 			float last = bar.localScale.x;
-			string said = "";
+			said = "";
 			for (int frame = 0; frame < 60 && Application.loadedLevel == 3; frame++)
 			{
 				said += s.Do("wait 0.0167");
