@@ -32,7 +32,7 @@ public class ResultsTests
 			int raise = raiseChild ? maze.GetChild(0).GetComponent<UISprite>().height / 6 : 0;
 			Assert.Equal((int)(width / 1.38f) + raise, maze.GetChild(0).localPosition.y);
 
-			s.Do("load Title", "wait 0.1");
+			s.Do("load Title");
 			s.Saved(("finalTime", 70f));
 			Results(s);
 			Assert.Equal("01:10s", s.Get<UILabel>("ScoreDisplay").text);
@@ -40,7 +40,7 @@ public class ResultsTests
 			Assert.False(s.Get<UISprite>("NewRecord").enabled);
 			Assert.False(s.Get<UISprite>("NewRecordForIPad").enabled);
 			Assert.Equal(65.4f, PlayerPrefs.GetFloat("bestTime", 0));
-			s.Do("load Title", "wait 0.1");
+			s.Do("load Title");
 			Assert.Equal("0 Title\n", s.Do("scene"));
 		}
 	}
