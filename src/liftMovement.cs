@@ -117,7 +117,7 @@ public class liftMovement : MonoBehaviour {
 			// Targets follow (floor - 1) * 1.01 for the floor reached. Lift1 takes floor 1 at Y 0
 			// to floor 2 at 1.01, and Lift3 lands on 2.02, floor 3. The arrival step must add the
 			// same floor count to currFloor.
-			valueToReach = 1.01f; // Yโคfloor * 1.01
+			valueToReach = 1.01f; // Y≤floor * 1.01
 			break;
 		case "Lift2":
 			associatedPlateform = plateform2;
@@ -126,7 +126,7 @@ public class liftMovement : MonoBehaviour {
 			Lift1.SetActive (true);
 			ground2.SetActive (true);
 			beamCreator2.SetActive (true);
-			valueToReach = 1.01f; // Yโคfloor * 1.01
+			valueToReach = 1.01f; // Y≤floor * 1.01
 			break;
 		case "Lift3":
 			associatedPlateform = plateform3;
@@ -136,7 +136,7 @@ public class liftMovement : MonoBehaviour {
 			plateform4.SetActive (true);
 			Lift4.SetActive(true);
 			beamCreator3.SetActive(true);
-			valueToReach = 2.02f; // Yโคfloor * 1.01
+			valueToReach = 2.02f; // Y≤floor * 1.01
 			break;
 		case "Lift4":
 			associatedPlateform = plateform4;
@@ -150,7 +150,7 @@ public class liftMovement : MonoBehaviour {
 			}
 			savePoint4.SetActive(true);
 			savePoint5.SetActive(true);
-			valueToReach = 3.03f; // Yโคfloor * 1.01
+			valueToReach = 3.03f; // Y≤floor * 1.01
 			beamCreator4.SetActive(true);
 			break;
 		case "Lift5":
@@ -161,7 +161,7 @@ public class liftMovement : MonoBehaviour {
 			Lift6.SetActive(true);
 			savePoint6.SetActive(true);
 			savePoint5.SetActive(false);
-			valueToReach = 4.04f; // Yโคfloor* 1.01
+			valueToReach = 4.04f; // Y≤floor* 1.01
 			beamCreator5.SetActive(true);
 			break;
 		case "Lift6":
@@ -172,7 +172,7 @@ public class liftMovement : MonoBehaviour {
 			Lift5_2.SetActive (true);
 			savePoint7.SetActive(true);
 			savePoint6.SetActive(false);
-			valueToReach = 5.05f; // Yโคfloor* 1.01
+			valueToReach = 5.05f; // Y≤floor* 1.01
 			beamCreator6.SetActive(true);
 			break;
 		case "Lift5-2":
@@ -183,7 +183,7 @@ public class liftMovement : MonoBehaviour {
 			Lift6.SetActive(true);
 			savePoint7.SetActive(true);
 			savePoint8.SetActive(false);
-			valueToReach = 5.05f; // Yโคfloor* 1.01
+			valueToReach = 5.05f; // Y≤floor* 1.01
 			beamCreator5_2.SetActive(true);
 			break;
 		case "Lift7":
@@ -195,7 +195,7 @@ public class liftMovement : MonoBehaviour {
 			savePoint9.SetActive(true);
 			savePoint8.SetActive(false);
 			ground6.SetActive (true);
-			valueToReach = 6.06f; // Yโคfloor* 1.01
+			valueToReach = 6.06f; // Y≤floor* 1.01
 			beamCreator7.SetActive(true);
 			break;
 		case "Lift6-2":
@@ -206,7 +206,7 @@ public class liftMovement : MonoBehaviour {
 			Lift7.SetActive(true);
 			savePoint9.SetActive(true);
 			savePoint10.SetActive(false);
-			valueToReach = 6.06f; // Yโคfloor* 1.01
+			valueToReach = 6.06f; // Y≤floor* 1.01
 			beamCreator6_2.SetActive(true);
 			break;
 		case "Lift9":
@@ -219,7 +219,7 @@ public class liftMovement : MonoBehaviour {
 			Lift8.SetActive (true);
 			savePoint11.SetActive(true);
 			savePoint10.SetActive(false);
-			valueToReach = 8.08f; // Yโคfloor* 1.01
+			valueToReach = 8.08f; // Y≤floor* 1.01
 			beamCreator9.SetActive(true);
 			break;
 		case "Lift8":
@@ -230,7 +230,7 @@ public class liftMovement : MonoBehaviour {
 			Lift9.SetActive(true);
 			savePoint11.SetActive(true);
 			savePoint12.SetActive(false);
-			valueToReach = 8.08f; // Yโคfloor* 1.01
+			valueToReach = 8.08f; // Y≤floor* 1.01
 			beamCreator8.SetActive(true);
 			break;
 		case "Lift7-2":
@@ -241,7 +241,7 @@ public class liftMovement : MonoBehaviour {
 			Lift8.SetActive(true);
 			savePoint12.SetActive(true);
 			savePoint13.SetActive(false);
-			valueToReach = 7.07f; // Yโคfloor * 1.01
+			valueToReach = 7.07f; // Y≤floor * 1.01
 			beamCreator7_2.SetActive(true);
 			break;
 		case "Lift9-2":
@@ -253,7 +253,7 @@ public class liftMovement : MonoBehaviour {
 			Lift8_2.SetActive(true);
 			savePoint14.SetActive(true);
 			savePoint13.SetActive(false);
-			valueToReach = 8.08f; // Yโคfloor * 1.01
+			valueToReach = 8.08f; // Y≤floor * 1.01
 			beamCreator9_2.SetActive(true);
 			break;
 		case "Lift8-2":
@@ -264,7 +264,7 @@ public class liftMovement : MonoBehaviour {
 			Lift9_2.SetActive(true);
 			savePoint14.SetActive(true);
 			savePoint15.SetActive(false);
-			valueToReach = 8.08f; // Yโคfloor * 1.01
+			valueToReach = 8.08f; // Y≤floor * 1.01
 			beamCreator8_2.SetActive(true);
 			break;
 		case "Lift10":
@@ -276,7 +276,7 @@ public class liftMovement : MonoBehaviour {
 			savePoint15.SetActive(false);
 			finalPlateform.SetActive (true);
 			FinalLift.SetActive(true);
-			valueToReach = 9.09f; // Yโคfloor * 1.01
+			valueToReach = 9.09f; // Y≤floor * 1.01
 			beamCreator10.SetActive(true);
 			break;
 		case "finalLift":
@@ -284,7 +284,7 @@ public class liftMovement : MonoBehaviour {
 			associatedPlateform = finalPlateform;
 			finalPlateform.GetComponent<Animation> ().Play ("FinalLiftUp");
 			// The FinalLiftUp clip must end on exactly 12.02 for Update to see the arrival.
-			valueToReach = 12.02f; // Yโคfloor * 1.01
+			valueToReach = 12.02f; // Y≤floor * 1.01
 			beamCreatorFinal.SetActive(true);
 			// FinishGame is set when the ride starts, not on arrival. The time is saved and the
 			// ending loaded only when the platform reaches 12.02.
@@ -305,14 +305,14 @@ public class liftMovement : MonoBehaviour {
 				plateform3.SetActive (true);
 				Lift3.SetActive(true);
 			}
-			valueToReach = 0f; // Yโคfloor * 1.01
+			valueToReach = 0f; // Y≤floor * 1.01
 			break;
 		case "Lift2":
 			associatedPlateform = plateform2;
 			plateform2.GetComponent<Animation>().Play("animLift2Down");
 			ground1.SetActive (true);
 			savePoint2.SetActive (true);
-			valueToReach = 0f; // Yโคfloor * 1.01
+			valueToReach = 0f; // Y≤floor * 1.01
 			break;
 		case "Lift3":
 			associatedPlateform = plateform3;
@@ -320,7 +320,7 @@ public class liftMovement : MonoBehaviour {
 			ground1.SetActive (true);
 			plateform1.SetActive (true);
 			Lift1.SetActive(true);
-			valueToReach = 0f; // Yโคfloor * 1.01
+			valueToReach = 0f; // Y≤floor * 1.01
 			break;
 		case "Lift4":
 			associatedPlateform = plateform4;
@@ -330,7 +330,7 @@ public class liftMovement : MonoBehaviour {
 			Lift3.SetActive(true);
 			savePoint4.SetActive (false);
 			savePoint5.SetActive (false);
-			valueToReach = 2.02f; // Yโคfloor * 1.01
+			valueToReach = 2.02f; // Y≤floor * 1.01
 			break;
 		case "Lift5":
 			associatedPlateform = plateform5;
@@ -341,7 +341,7 @@ public class liftMovement : MonoBehaviour {
 			savePoint4.SetActive (true);
 			savePoint5.SetActive (true);
 			savePoint6.SetActive (false);
-			valueToReach = 3.03f; // Yโคfloor * 1.01
+			valueToReach = 3.03f; // Y≤floor * 1.01
 			break;
 		case "Lift6":
 			associatedPlateform = plateform6;
@@ -351,7 +351,7 @@ public class liftMovement : MonoBehaviour {
 			Lift5.SetActive(true);
 			savePoint6.SetActive (true);
 			savePoint7.SetActive (false);
-			valueToReach = 4.04f; // Yโคfloor * 1.01
+			valueToReach = 4.04f; // Y≤floor * 1.01
 			break;
 		case "Lift5-2":
 			associatedPlateform = plateform5_2;
@@ -361,7 +361,7 @@ public class liftMovement : MonoBehaviour {
 			Lift7.SetActive(true);
 			savePoint8.SetActive (true);
 			savePoint7.SetActive (false);
-			valueToReach = 4.04f; // Yโคfloor * 1.01
+			valueToReach = 4.04f; // Y≤floor * 1.01
 			break;
 		case "Lift7":
 			associatedPlateform = plateform7;
@@ -371,7 +371,7 @@ public class liftMovement : MonoBehaviour {
 			Lift5_2.SetActive(true);
 			savePoint8.SetActive (true);
 			savePoint9.SetActive (false);
-			valueToReach = 4.04f; // Yโคfloor * 1.01
+			valueToReach = 4.04f; // Y≤floor * 1.01
 			break;
 		case "Lift6-2":
 			associatedPlateform = plateform6_2;
@@ -381,7 +381,7 @@ public class liftMovement : MonoBehaviour {
 			Lift9.SetActive(true);
 			savePoint10.SetActive (true);
 			savePoint9.SetActive (false);
-			valueToReach = 5.05f; // Yโคfloor * 1.01
+			valueToReach = 5.05f; // Y≤floor * 1.01
 			break;
 		case "Lift9":
 			associatedPlateform = plateform9;
@@ -393,7 +393,7 @@ public class liftMovement : MonoBehaviour {
 			Lift6_2.SetActive(true);
 			savePoint10.SetActive (true);
 			savePoint11.SetActive (false);
-			valueToReach = 5.05f; // Yโคfloor * 1.01
+			valueToReach = 5.05f; // Y≤floor * 1.01
 			break;
 		case "Lift8":
 			associatedPlateform = plateform8;
@@ -403,7 +403,7 @@ public class liftMovement : MonoBehaviour {
 			Lift7_2.SetActive(true);
 			savePoint12.SetActive (true);
 			savePoint11.SetActive (false);
-			valueToReach = 7.07f; // Yโคfloor * 1.01
+			valueToReach = 7.07f; // Y≤floor * 1.01
 			break;
 		case "Lift7-2":
 			associatedPlateform = plateform7_2;
@@ -413,7 +413,7 @@ public class liftMovement : MonoBehaviour {
 			Lift9_2.SetActive(true);
 			savePoint13.SetActive (true);
 			savePoint12.SetActive (false);
-			valueToReach = 6.06f; // Yโคfloor * 1.01
+			valueToReach = 6.06f; // Y≤floor * 1.01
 			break;
 		case "Lift9-2":
 			associatedPlateform = plateform9_2;
@@ -424,7 +424,7 @@ public class liftMovement : MonoBehaviour {
 			Lift7_2.SetActive(true);
 			savePoint13.SetActive (true);
 			savePoint14.SetActive (false);
-			valueToReach = 6.06f; // Yโคfloor * 1.01
+			valueToReach = 6.06f; // Y≤floor * 1.01
 			break;
 		case "Lift8-2":
 			associatedPlateform = plateform8_2;
@@ -434,7 +434,7 @@ public class liftMovement : MonoBehaviour {
 			Lift10.SetActive(true);
 			savePoint15.SetActive (true);
 			savePoint14.SetActive (false);
-			valueToReach = 7.07f; // Yโคfloor * 1.01
+			valueToReach = 7.07f; // Y≤floor * 1.01
 			break;
 		case "Lift10":
 			associatedPlateform = plateform10;
@@ -445,7 +445,7 @@ public class liftMovement : MonoBehaviour {
 			Lift8_2.SetActive(true);
 			savePoint15.SetActive (true);
 			savePoint16.SetActive (false);
-			valueToReach = 7.07f; // Yโคfloor * 1.01
+			valueToReach = 7.07f; // Y≤floor * 1.01
 			break;
 		}
 	}
