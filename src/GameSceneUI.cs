@@ -36,7 +36,7 @@ public class GameSceneUI : MonoBehaviour {
     /// </summary>
     void Awake() {
 
-        aspect = (float)Screen.width / (float)Screen.height; //アスペクト比を調べる処理
+        aspect = (float)Screen.width / Screen.height; //アスペクト比を調べる処理
         aspect = Mathf.Round(aspect * 100);
 
         LifeTimeBarTransform = GameObject.Find("LifeTimeBar").GetComponent<Transform>();

@@ -38,7 +38,7 @@ public class ScoreDisplay : MonoBehaviour {
         // iPedとそれ以外を判別
         // screenスペクト1.6のときは、Width1440, Height900
         // screenスペクト1.7(iPhone)のときは、Width1920, Height1080
-        aspect = (float)Screen.width / (float)Screen.height;   // Screenの横縦比を求める
+        aspect = (float)Screen.width / Screen.height;   // Screenの横縦比を求める
         // Aspect times 100, rounded: 1440×900 gives 160, 1920×1080 gives 178.
         aspect = Mathf.Round(aspect * 100);
 

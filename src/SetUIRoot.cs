@@ -13,7 +13,7 @@ public class SetUIRoot : MonoBehaviour {
 
     void Awake() {
 
-        Aspect = (float)Screen.width / (float)Screen.height; //アスペクト比を調べる処理
+        Aspect = (float)Screen.width / Screen.height; //アスペクト比を調べる処理
         Aspect = Mathf.Round(Aspect * 100);
 
         thisUIRoot = base.GetComponent<UIRoot>();

@@ -108,7 +108,7 @@ public class Title : MonoBehaviour {
 
         // Aspect is width divided by height, times 100 and rounded. A 640x1136 portrait screen
         // gives 56 and 768x1024 gives 75. The thresholds in this file compare against this scale.
-        aspect = (float)Screen.width / (float)Screen.height; //アスペクト比を調べる処理
+        aspect = (float)Screen.width / Screen.height; //アスペクト比を調べる処理
         aspect = Mathf.Round(aspect * 100);
 
         getTransform();
@@ -207,7 +207,7 @@ public class Title : MonoBehaviour {
 
         for (int i = 0; i < resizeTargets.Count; i++)
         {
-            resizeTargets[i].width = (int)defaultWidth;
+            resizeTargets[i].width = defaultWidth;
             // The height gets the extra 10 only once, so a 1136 panel gives 1146.
             resizeTargets[i].height = (int)(panelHeight + addition);
             

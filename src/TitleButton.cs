@@ -48,7 +48,7 @@ public class TitleButton : MonoBehaviour {
     /// </summary>
     void Awake()
     {
-        aspect = (float)Screen.width / (float)Screen.height; //アスペクト比を調べる処理
+        aspect = (float)Screen.width / Screen.height; //アスペクト比を調べる処理
         aspect = Mathf.Round(aspect * 100);
         // OnPress picks its action by this cached name, so renaming an object in the scene changes
         // or drops its behavior.
