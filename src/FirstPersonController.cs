@@ -1086,7 +1086,7 @@ public partial class FirstPersonController : MonoBehaviour
 		Vector3 savedPosition = PlayerPrefsX.GetVector3("savedPosition", new Vector3 (2.0f, 0.1f, -0.4f));
 		Quaternion savedRotation = PlayerPrefsX.GetQuaternion("savedRotation", Quaternion.identity);
 
-	    player.transform.position = new Vector3(savedPosition.x,savedPosition.y,savedPosition.z);
+	    player.transform.position = savedPosition;
 		
 		
 		// Only the yaw of the saved rotation is applied, so any saved pitch or roll from rolling
@@ -1179,7 +1179,6 @@ public partial class FirstPersonController : MonoBehaviour
 		// LateUpdate may have moved it.
 		transform.position = player.position + currPos;
 		
-		float dst = (uiJoystick.position.magnitude * uiJoystick.position.magnitude)/2;
 		float dt = Time.deltaTime;
 		float x = uiJoystick.position.x;
 		float y = uiJoystick.position.y;

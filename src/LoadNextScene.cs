@@ -19,8 +19,6 @@ public class LoadNextScene : MonoBehaviour {
 		float height = SetUIRoot.UIPanelHeight;
 		//padding added
 		int bgWidth = (int)(width +padding*2);
-		//padding added
-		int bgHeight = (int)(height + padding);
 		//image aspect
 		float imageAspect = 1.38f;
 		// get background gameObject from unity scene

@@ -189,7 +189,6 @@ public class Title : MonoBehaviour {
     void setBgLayout()
     {
         float addition = 10;
-        float reScaleX;
         float reScaleY;
         int defaultWidth;
 
