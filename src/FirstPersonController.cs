@@ -23,7 +23,7 @@ public partial class FirstPersonController : MonoBehaviour
 	public GameObject PlayerDirection;
 	private UIJoystick uiJoystick;
 	private int wallLayer;
-	private int NPCMask;
+	private int wallMask;
 	
 	//Level floors
 	public GameObject ground1;
@@ -1077,7 +1077,7 @@ public partial class FirstPersonController : MonoBehaviour
 		
 		// Walls are expected on layer 10. The mask is the bit for that layer: 1 << 10 = 1024.
 		wallLayer = 10;
-		NPCMask=1 << wallLayer;
+		wallMask=1 << wallLayer;
 		
 		//joystick
 		uiJoystick = GameObject.Find("JoyStick").GetComponent<UIJoystick>();
@@ -1157,13 +1157,13 @@ public partial class FirstPersonController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Pulls the camera to where the line from the player first meets a wall (NPCMask), so no wall
+	/// Pulls the camera to where the line from the player first meets a wall (wallMask), so no wall
 	/// stands between them.
 	/// </summary>
 	private void CompensateForWalls (Vector3 fromObject, ref Vector3 toTarget)
 	{
 		RaycastHit wallHit = new RaycastHit ();
-		if (Physics.Linecast (fromObject, toTarget, out wallHit, NPCMask)) {
+		if (Physics.Linecast (fromObject, toTarget, out wallHit, wallMask)) {
 			toTarget = wallHit.point;
 		}
 	}

@@ -192,12 +192,12 @@ public class Title : MonoBehaviour {
         float reScaleY;
         int defaultWidth;
 
-        const float d = 1.987f;
+        const float logoAspect = 1.987f;
 
         // The width overshoots the panel by 10 on each side, so 640 gives 660. The logo keeps the
-        // ratio d, so 660 wide gives 332 high.
+        // ratio logoAspect, so 660 wide gives 332 high.
         defaultWidth =(int)(panelWidth + (addition * 2));
-        titleUISprite.SetDimensions(defaultWidth, (int)(defaultWidth / d));
+        titleUISprite.SetDimensions(defaultWidth, (int)(defaultWidth / logoAspect));
 
         List<UISprite> resizeTargets = new List<UISprite>();
         resizeTargets.Add(GameObject.Find("BgBlack").GetComponent<UISprite>());
