@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class FirstPersonController : MonoBehaviour
+public class FirstPersonController : MonoBehaviour
 {
 	private Vector3 currentRotation;
 	private Vector3 KageCurrentRotation;

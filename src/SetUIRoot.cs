@@ -16,7 +16,7 @@ public class SetUIRoot : MonoBehaviour {
         Aspect = (float)Screen.width / Screen.height; //アスペクト比を調べる処理
         Aspect = Mathf.Round(Aspect * 100);
 
-        thisUIRoot = base.GetComponent<UIRoot>();
+        thisUIRoot = GetComponent<UIRoot>();
 
         //指定したアスペクト比によってマニュアル高さを決める
         if (Aspect >= 75)
